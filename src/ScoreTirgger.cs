@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ScoreTirgger : MonoBehaviour
+{
+    void OnTriggerEnter(Collider col)
+    {
+        if (col.tag == "AI")
+        {
+        }
+    }
+}
