@@ -43,6 +43,8 @@ public class CarAI : AI
     {
         roadWay = RoadSetting.Instance.roadWay;
         rig = GetComponent<Rigidbody>();
+        lightRed = transform.FindChild("LightRed").gameObject;
+        lightYellow = transform.FindChild("LightYellow").gameObject;
     }
 
     void Start()
@@ -144,6 +146,7 @@ public class CarAI : AI
             change = true;
             restimer = 10000;
             RandomWay();
+            YellowLight();
         }
         transform.Translate(Vector3.forward * speed * Time.deltaTime);
         if (change)
@@ -280,5 +283,6 @@ public class CarAI : AI
         {
             addSpeed = false;
         }
+        RedLight(minSpeed);
     }
 }

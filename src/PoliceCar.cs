@@ -158,6 +158,7 @@ public class PoliceCar : MonoBehaviour
     {
         if (col.gameObject.tag == "AI")
         {
+            StartCoroutine(HideCar(col.gameObject));
         }
     }
 

@@ -6,6 +6,7 @@ public class ScoreTirgger : MonoBehaviour
     {
         if (col.tag == "AI")
         {
+            GameMgr.Instance.PassCar();
         }
     }
 }

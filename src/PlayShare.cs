@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PlayShare : MonoBehaviour
+{
+    public Material bodyMaterial;
+}
