@@ -102,8 +102,6 @@ namespace UnityEngine
         public static Color blue { get { return new Color(0, 0, 1); } }
         public static Color yellow { get { return new Color(1, 0.92f, 0.016f); } }
         public static Color black { get { return new Color(0, 0, 0); } }
-
-        public override string ToString() { return $"RGBA({r:0.###}, {g:0.###}, {b:0.###}, {a:0.###})"; }
     }
 
     public struct LayerMask

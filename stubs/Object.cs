@@ -143,8 +143,8 @@ namespace UnityEngine
     {
         public GameObject gameObject;
         public Transform transform { get { return gameObject.transform; } }
-        public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+        public override string name { get { return gameObject.name; } }
+        public string tag { get { return gameObject.tag; } }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
@@ -170,7 +170,7 @@ namespace UnityEngine
         [SerializeField]
         internal Transform parentTransform;
 
-        public Transform parent { get { return parentTransform; } set { SetParent(value); } }
+        public Transform parent { get { return parentTransform; } }
 
         public void SetParent(Transform p)
         {

@@ -21,21 +21,26 @@ public static class Play
         PreviewLabs.PlayerPrefs.SetBool("Mute", false);
         Time.timeScale = 1;
         UnityEngine.Random.InitState(1);
-        var output = new StringWriter();
-        Console.SetOut(output);
-        Host.Start();
-        return output + Then(commands);
+        return Then(Host.Start, commands);
     }
 
     public static string Then(params string[] commands)
     {
+        return Then(null, commands);
+    }
+
+    /// <summary>Runs the commands and returns what was printed, which must hold no error.</summary>
+    static string Then(Action start, string[] commands)
+    {
         var output = new StringWriter();
         Console.SetOut(output);
+        start?.Invoke();
         foreach (var c in commands)
         {
             Host.Command(c);
             Console.WriteLine(Host.Screen());
         }
+        Assert.DoesNotContain("Error:", output.ToString());
         return output.ToString();
     }
 

@@ -79,6 +79,7 @@ public class RaceTests
         Then("run 1");
         Assert.All(first, c => Assert.False(c.activeSelf || PoolW.Instance.used.Contains(c)));
         Assert.True(PoolW.Instance.used.Count >= 6);
+        Then("press btnThrottle", "run 600");
     }
 
     [Fact]
