@@ -133,7 +133,7 @@ namespace UnityEngine
         }
 
         /// <summary>This object and every object below it.</summary>
-        public IEnumerable<GameObject> Tree()
+        internal IEnumerable<GameObject> Tree()
         {
             return new[] { this }.Concat(transform.children.ToList().SelectMany(c => c.gameObject.Tree()));
         }
