@@ -266,7 +266,7 @@ public class CarAI : AI
     void RayHit()
     {
         RaycastHit hit;
-        if (Physics.Raycast(transform.position, Vector3.forward, out hit, 10, lm))
+        if (Physics.Raycast(transform.position, transform.forward, out hit, 10, lm))
         {
             minSpeed = true;
         }
@@ -275,7 +275,7 @@ public class CarAI : AI
             minSpeed = false;
         }
 
-        if (Physics.Raycast(transform.position, Vector3.back, out hit, 10, lm))
+        if (Physics.Raycast(transform.position, -transform.forward, out hit, 10, lm))
         {
             addSpeed = true;
         }

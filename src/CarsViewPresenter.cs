@@ -365,9 +365,9 @@ public class CarsViewPresenter : ViewPresenterMono<CarsViewPresenter, CarsView>
     /// </summary>
     public void BonusStart()
     {
-        if (PlayerManager.Instance.GetTickets(1))
+        if (ViewComponent.bonus.IsOK)
         {
-            if (ViewComponent.bonus.IsOK)
+            if (PlayerManager.Instance.GetTickets(1))
             {
                 ViewComponent.bonus.StartBonusGame();
                 UpdateTickets();
@@ -482,7 +482,7 @@ public class CarsViewPresenter : ViewPresenterMono<CarsViewPresenter, CarsView>
             {
                 if (time.Day > PlayerManager.Instance.player.Day)
                 {
-                    int totalSec = (24 - time.Hour) + time.Hour;
+                    int totalSec = (time.Day - PlayerManager.Instance.player.Day) * 24 + time.Hour - PlayerManager.Instance.player.Hour;
                     if (totalSec > 24)
                     {
                         return true;

@@ -269,7 +269,7 @@ public class LineCarControl : MonoBehaviour
 
             if (GameMgr.Instance.currentCameraParentIndex == 0)
             {
-                transform.Translate(Vector3.forward * Time.deltaTime * speed * Mathf.Acos(6.28f * (16 * steer / 360)));
+                transform.Translate(Vector3.forward * Time.deltaTime * speed * Mathf.Cos(6.28f * (16 * steer / 360)));
 
             }
             else

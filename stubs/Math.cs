@@ -87,6 +87,7 @@ namespace UnityEngine
         public static float Max(float a, float b) { return Math.Max(a, b); }
         public static float Abs(float f) { return Math.Abs(f); }
         public static float Acos(float f) { return (float)Math.Acos(f); }
+        public static float Cos(float f) { return (float)Math.Cos(f); }
         public static float Asin(float f) { return (float)Math.Asin(f); }
     }
 

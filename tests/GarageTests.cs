@@ -77,8 +77,10 @@ public class GarageTests
     [Fact]
     public void TheLotterySpendsATicketAndWinsCoinsAfterTwoSeconds()
     {
-        Run("click btnStart", "click btnCloseSign", "click btnBonus", "click btnBonus");
-        Assert.Equal(0, ThePlayer.Tickets);
+        Run("click btnStart", "click btnCloseSign");
+        ThePlayer.Tickets = 2;
+        Then("click btnBonus", "click btnBonus");
+        Assert.Equal(1, ThePlayer.Tickets);
         Assert.Equal(5000, ThePlayer.Coins);
         Assert.Contains("Coins", Then("run 101"));
         Assert.Contains(ThePlayer.Coins - 5000, GameData.prizes);
@@ -93,6 +95,12 @@ public class GarageTests
         Assert.Contains("txtSignTime=23:59:5", s);
         Assert.Contains("no such command or shown button: click btnSign1", s);
         Assert.False(Find<CarsViewPresenter>().CheckTime());
+        var before = System.DateTime.Now.AddDays(-2).AddMinutes(1);
+        ThePlayer.Month = before.Month;
+        ThePlayer.Day = before.Day;
+        ThePlayer.Hour = before.Hour;
+        ThePlayer.Minute = before.Minute;
+        Assert.True(Find<CarsViewPresenter>().CheckTime());
         ThePlayer.Year--;
         Assert.True(Find<CarsViewPresenter>().CheckTime());
         Find<CarsViewPresenter>().GetSignAward(3);

@@ -27,6 +27,9 @@ public class RaceTests
         string s = Then("press btnThrottle", "run 400");
         Assert.Equal(140, PlayerCar.CurrentSpeed, 0);
         Assert.Contains("txtCurrentSpeed=140 txtCurrentGear=5", s);
+        float z = PlayerCar.transform.position.z;
+        Then("run 50");
+        Assert.Equal(140 / 3.6f, PlayerCar.transform.position.z - z, 0);
         Assert.True(PlayerCar.lineCarAudio.source.pitch > pitch);
         Then("release btnThrottle", "press btnBrake", "run 400");
         Assert.Equal(28, PlayerCar.CurrentSpeed, 0);
@@ -101,6 +104,12 @@ public class RaceTests
         Assert.True(rear.minSpeed);
         Assert.True(rear.transform.FindChild("LightRed").gameObject.activeSelf);
         Assert.Contains("txtScore=100", Then("press btnThrottle", "run 100"));
+        Race(1);
+        var ahead = Traffic(Way.One, -4.5f, 100);
+        rear = Traffic(Way.One, -4.5f, 105);
+        Then("run 11");
+        Assert.True(rear.minSpeed);
+        Assert.False(ahead.minSpeed);
     }
 
     [Fact]
@@ -132,7 +141,7 @@ public class RaceTests
         Then("run 1");
         Assert.Equal(Color.white, Named("imgTimeBg").GetComponent<Image>().color);
         Assert.False(GameMgr.Instance.over);
-        Assert.Contains("over", Then("run 3200"));
+        Assert.Contains("over", Then("run 3500"));
         Assert.False(Named("imgTime").activeSelf);
     }
 
@@ -152,6 +161,7 @@ public class RaceTests
     {
         Race();
         Traffic(Way.Foure, 3.45f, 0);
+        Traffic(Way.Two, -1.5f, 10);
         var ahead = Traffic(Way.Three, 1.5f, 30);
         string s = Then("press btnThrottle", "run 20");
         Assert.Contains("sound: ZQ", s);
