@@ -96,6 +96,7 @@ public class GarageTests
         Assert.Contains("no such command or shown button: click btnSign1", s);
         Assert.False(Find<CarsViewPresenter>().CheckTime());
         var before = System.DateTime.Now.AddDays(-2).AddMinutes(1);
+        ThePlayer.Year = before.Year;
         ThePlayer.Month = before.Month;
         ThePlayer.Day = before.Day;
         ThePlayer.Hour = before.Hour;
