@@ -57,7 +57,7 @@ public class CarsView : ViewMono
         {
             Destroy(CurrCarObj);
         }
-        CurrCarObj = Instantiate(GameContext.gameContext.prefabs[id], ViewObject.transform.position, ViewObject.transform.rotation) as GameObject;
+        CurrCarObj = Instantiate(GameContext.gameContext.prefabs[id], ViewObject.transform.position, ViewObject.transform.rotation);
     }
 
     public void UpdateInfo(Car car)

@@ -19,7 +19,7 @@ public class GamePlay : MonoBehaviour
         follow.y = transform.position.y + 7f;
         follow.z = 8.05f;
         GameMgr.Instance.over = false;
-        GameObject go = Instantiate(GameContext.gameContext.prefabs[CarManager.Instance.currentCar.id], transform.position, transform.rotation) as GameObject;
+        GameObject go = Instantiate(GameContext.gameContext.prefabs[CarManager.Instance.currentCar.id], transform.position, transform.rotation);
         spawnParent.play = go;
         GameMgr.Instance.lineCarControl = go.GetComponent<LineCarControl>();
         GameMgr.Instance.spawnParent = spawnParent;

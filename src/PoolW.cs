@@ -18,7 +18,7 @@ public class PoolW : MonoBehaviour
 
     public GameObject GetAICar(Way way, Vector3 pos)
     {
-        GameObject go = hidden.Count > 0 ? hidden.Dequeue() : Instantiate(prefabs[Random.Range(0, prefabs.Length)]) as GameObject;
+        GameObject go = hidden.Count > 0 ? hidden.Dequeue() : Instantiate(prefabs[Random.Range(0, prefabs.Length)]);
         used.Add(go);
         CarAI ai = go.GetComponent<CarAI>();
         ai.way = way;
