@@ -65,8 +65,7 @@ public class CarsViewPresenter : ViewPresenterMono<CarsViewPresenter, CarsView>
                 ApplyColor();
                 break;
             case ViewEvent.Upgrade:
-                int index = (int)o;
-                Upgrade(index);
+                Upgrade((int)o);
                 break;
             case ViewEvent.Bonus:
                 BonusStart();
@@ -108,8 +107,7 @@ public class CarsViewPresenter : ViewPresenterMono<CarsViewPresenter, CarsView>
                 GameManager.OpenDownload("com.moto.traffic.race.bush");
                 break;
             case ViewEvent.Sign:
-                int day = (int)o;
-                GetSignAward(day);
+                GetSignAward((int)o);
                 break;
         }
         SoundManager.Instance.PlayAudio("click");
@@ -196,8 +194,7 @@ public class CarsViewPresenter : ViewPresenterMono<CarsViewPresenter, CarsView>
         }
         CarManager.Instance.currentCar.Locked = false;
         UpdateCurrLock();
-        int leftCoins = PlayerManager.Instance.player.Coins - CarManager.Instance.currentCar.price;
-        PlayerManager.Instance.player.Coins = leftCoins;
+        PlayerManager.Instance.player.Coins -= CarManager.Instance.currentCar.price;
         UpdateCoin();
         ViewPresenterMono<TipViewPresenter, TipView>.Instance.UpdateTipMessage("Unlock Success");
     }
@@ -249,8 +246,7 @@ public class CarsViewPresenter : ViewPresenterMono<CarsViewPresenter, CarsView>
             ViewPresenterMono<TipViewPresenter, TipView>.Instance.UpdateTipMessage("Highest Level");
             return;
         }
-        bool IsOK = PlayerManager.Instance.GetCoins(GameData.maxspeed[CarManager.Instance.currentCar.SpeedLevel]);
-        if (IsOK)
+        if (PlayerManager.Instance.GetCoins(GameData.maxspeed[CarManager.Instance.currentCar.SpeedLevel]))
         {
             CarManager.Instance.currentCar.SpeedLevel++;
             ViewComponent.UpdateInfo(CarManager.Instance.currentCar);
@@ -275,8 +271,7 @@ public class CarsViewPresenter : ViewPresenterMono<CarsViewPresenter, CarsView>
             ViewPresenterMono<TipViewPresenter, TipView>.Instance.UpdateTipMessage("Highest Level");
             return;
         }
-        bool IsOK = PlayerManager.Instance.GetCoins(GameData.brake[CarManager.Instance.currentCar.BrakeLevel]);
-        if (IsOK)
+        if (PlayerManager.Instance.GetCoins(GameData.brake[CarManager.Instance.currentCar.BrakeLevel]))
         {
             CarManager.Instance.currentCar.BrakeLevel++;
             ViewComponent.UpdateInfo(CarManager.Instance.currentCar);
@@ -301,8 +296,7 @@ public class CarsViewPresenter : ViewPresenterMono<CarsViewPresenter, CarsView>
             ViewPresenterMono<TipViewPresenter, TipView>.Instance.UpdateTipMessage("Highest Level");
             return;
         }
-        bool IsOK = PlayerManager.Instance.GetCoins(GameData.fuel[CarManager.Instance.currentCar.FuelLevel]);
-        if (IsOK)
+        if (PlayerManager.Instance.GetCoins(GameData.fuel[CarManager.Instance.currentCar.FuelLevel]))
         {
             CarManager.Instance.currentCar.FuelLevel++;
             ViewComponent.UpdateInfo(CarManager.Instance.currentCar);
@@ -327,8 +321,7 @@ public class CarsViewPresenter : ViewPresenterMono<CarsViewPresenter, CarsView>
             ViewPresenterMono<TipViewPresenter, TipView>.Instance.UpdateTipMessage("Highest Level");
             return;
         }
-        bool IsOK = PlayerManager.Instance.GetCoins(GameData.acc[CarManager.Instance.currentCar.AccLevel]);
-        if (IsOK)
+        if (PlayerManager.Instance.GetCoins(GameData.acc[CarManager.Instance.currentCar.AccLevel]))
         {
             CarManager.Instance.currentCar.AccLevel++;
             ViewComponent.UpdateInfo(CarManager.Instance.currentCar);

@@ -7,12 +7,10 @@ public class GameViewPresenter : ViewPresenterMono<GameViewPresenter, GameView>
         switch (ve)
         {
             case ViewEvent.Left:
-                bool leftFlag = bool.Parse(o.ToString());
-                UseLeftController(leftFlag);
+                UseLeftController(bool.Parse(o.ToString()));
                 break;
             case ViewEvent.Right:
-                bool rightFlag = bool.Parse(o.ToString());
-                UseRightController(rightFlag);
+                UseRightController(bool.Parse(o.ToString()));
                 break;
             case ViewEvent.Brake:
                 SetBrakeState(bool.Parse(o.ToString()));
@@ -32,8 +30,7 @@ public class GameViewPresenter : ViewPresenterMono<GameViewPresenter, GameView>
                 SoundManager.Instance.PlayAudio("Car_Horn2");
                 break;
             case ViewEvent.CameraChange:
-                bool _bool = (bool)o;
-                if (_bool)
+                if ((bool)o)
                 {
                     GameMgr.Instance.SetCameraParent();
                 }

@@ -177,8 +177,7 @@ public class LineCarControl : MonoBehaviour
 
                 v.y = 0;
                 v.z = 0;
-                Vector3 pos = cameraTransform.localPosition;
-                v.x = Mathf.Lerp(pos.x, steer * 0.3f, Time.deltaTime * 2);
+                v.x = Mathf.Lerp(cameraTransform.localPosition.x, steer * 0.3f, Time.deltaTime * 2);
                 cameraTransform.localPosition = v;
 
                 cameraTransform.localRotation = Quaternion.Lerp(cameraTransform.localRotation, Quaternion.Euler(0, 0, -steer * 8), Time.deltaTime * 2);
@@ -415,17 +414,14 @@ public class LineCarControl : MonoBehaviour
     {
         if(col.gameObject.tag == "AI")
         {
-            int a = UnityEngine.Random.Range(0, 2);
-            if(a == 1)
+            if(UnityEngine.Random.Range(0, 2) == 1)
             SoundManager.Instance.PlayAudio("medium_horn_0");
             else
             SoundManager.Instance.PlayAudio("medium_horn_1");
 
             SoundManager.Instance.PlayAudio("ZQ", transform.position);
 
-            float f = col.gameObject.GetComponent<CarAI>().speed;
-
-            if ((speed - f > 10 || Vector3.Angle(transform.forward, col.transform.forward) > 90))
+            if ((speed - col.gameObject.GetComponent<CarAI>().speed > 10 || Vector3.Angle(transform.forward, col.transform.forward) > 90))
             {
                 if (tsf.Check(col.gameObject) && MapManager.Instance.currentMap.type != Map.Type.No)
                 {

@@ -73,12 +73,11 @@ public class ViewMono : MonoBehaviour
                 {
                     Debug.LogError(" Button has key");
                 }
-                Button tempBtn = btn;
                 btn.onClick.AddListener(() =>
                 {
-                    HandButton(tempBtn.gameObject);
+                    HandButton(btn.gameObject);
                 });
-                ButtonDict.Add(btn.name, tempBtn);
+                ButtonDict.Add(btn.name, btn);
             }
         }
     }
@@ -91,8 +90,7 @@ public class ViewMono : MonoBehaviour
     {
         if (ButtonDict.ContainsKey(key))
         {
-            Button btn = ButtonDict[key];
-            return btn;
+            return ButtonDict[key];
         }
         return null;
     }
@@ -153,8 +151,7 @@ public class ViewMono : MonoBehaviour
     {
         if (ButtonDict.ContainsKey(key))
         {
-            Button btn = ButtonDict[key];
-            btn.interactable = flag;
+            ButtonDict[key].interactable = flag;
         }
     }
     /// <summary>
@@ -166,8 +163,7 @@ public class ViewMono : MonoBehaviour
     {
         if (ButtonDict.ContainsKey(key))
         {
-            Button btn = ButtonDict[key];
-            btn.gameObject.SetActive(flag);
+            ButtonDict[key].gameObject.SetActive(flag);
         }
     }
     /// <summary>
@@ -179,8 +175,7 @@ public class ViewMono : MonoBehaviour
     {
         if (ImgDict.ContainsKey(key))
         {
-            Image img = ImgDict[key];
-            img.gameObject.SetActive(flag);
+            ImgDict[key].gameObject.SetActive(flag);
         }
     }
     /// <summary>
