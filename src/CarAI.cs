@@ -38,7 +38,7 @@ public class CarAI : AI
     public bool addSpeed;
     public bool minSpeed;
 
-    float t;
+    float rayTimer;
     private void Awake()
     {
         roadWay = RoadSetting.Instance.roadWay;
@@ -78,10 +78,10 @@ public class CarAI : AI
                 break;
         }
 
-        t += Time.deltaTime;
-        if (t > 0.2f)
+        rayTimer += Time.deltaTime;
+        if (rayTimer > 0.2f)
         {
-            t = 0;
+            rayTimer = 0;
             RayHit();
         }
 

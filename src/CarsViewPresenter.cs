@@ -101,7 +101,7 @@ public class CarsViewPresenter : ViewPresenterMono<CarsViewPresenter, CarsView>
                 GameManager.ShowAchievementsRequested(level);
                 break;
             case ViewEvent.Set:
-                ViewPresenterMono<SetViewPresenter, SetView>.Instance.ShowSeting();
+                ViewPresenterMono<SetViewPresenter, SetView>.Instance.ShowSetting();
                 break;
             case ViewEvent.Game3:
                 GameManager.OpenDownload("com.moto.traffic.race.bush");
@@ -475,12 +475,12 @@ public class CarsViewPresenter : ViewPresenterMono<CarsViewPresenter, CarsView>
             {
                 if (time.Day > PlayerManager.Instance.player.Day)
                 {
-                    int totalSec = (time.Day - PlayerManager.Instance.player.Day) * 24 + time.Hour - PlayerManager.Instance.player.Hour;
-                    if (totalSec > 24)
+                    int totalHours = (time.Day - PlayerManager.Instance.player.Day) * 24 + time.Hour - PlayerManager.Instance.player.Hour;
+                    if (totalHours > 24)
                     {
                         return true;
                     }
-                    else if (totalSec == 24)
+                    else if (totalHours == 24)
                     {
                         if (time.Minute > PlayerManager.Instance.player.Minute)
                         {

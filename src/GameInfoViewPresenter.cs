@@ -55,9 +55,9 @@ public class GameInfoViewPresenter : ViewPresenterMono<GameInfoViewPresenter, Ga
     /// 显示距离或时间
     /// </summary>
     /// <param name="b"></param>
-    public void ShowTimeOrDisantce(bool b)
+    public void ShowTimeOrDistance(bool b)
     {
-        ViewComponent.ShowTimeOrDisantce(b);
+        ViewComponent.ShowTimeOrDistance(b);
     }
     /// <summary>
     /// 设置时间和距离的背景颜色

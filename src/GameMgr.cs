@@ -45,7 +45,7 @@ public class GameMgr
         currentCameraParentIndex = 0;
         over = addTime = police = useFull = false;
         GameState = GameState.PLAY;
-        Info.ShowTimeOrDisantce(true);
+        Info.ShowTimeOrDistance(true);
         Info.UpdateScore(score);
         Info.UpdateTime((int)time);
         ViewPresenterMono<GameViewPresenter, GameView>.Instance.UpdateFull(1);
@@ -137,7 +137,7 @@ public class GameMgr
     void Over()
     {
         over = true;
-        Info.ShowTimeOrDisantce(false);
+        Info.ShowTimeOrDistance(false);
         Player p = PlayerManager.Instance.player;
         switch (MapManager.Instance.currentMap.id)
         {

@@ -8,7 +8,7 @@ public class GameView : ViewMono
         base.Awake();
         foreach (ViewEvent ve in new[] { ViewEvent.Left, ViewEvent.Right, ViewEvent.Brake, ViewEvent.Throttle, ViewEvent.Full })
         {
-            EventTrigger trigger = ButtonDict["btn" + ve].gameObject.AddComponent<EventTrigger>();
+            EventTrigger trigger = ButtonDict[BTN + ve].gameObject.AddComponent<EventTrigger>();
             AddEntry(trigger, EventTriggerType.PointerDown, ve, true);
             AddEntry(trigger, EventTriggerType.PointerUp, ve, false);
         }

@@ -91,7 +91,7 @@ public class LineCarControl : MonoBehaviour
 
     public float camerZ;
 
-    float f;
+    float pedal;
 
     Quaternion target;
     Quaternion target2;
@@ -115,7 +115,7 @@ public class LineCarControl : MonoBehaviour
     public float motoZ;
 
     float speedPointerAngleZ;
-    float gearPoniterAngleZ;
+    float gearPointerAngleZ;
 
     float timer;
 
@@ -241,8 +241,8 @@ public class LineCarControl : MonoBehaviour
             camerZ = (camerZ > 0 ? camerZ : -camerZ);
         }
 
-        f = accel + brake + full;
-        f = Mathf.Clamp(f, 0, 1);
+        pedal = accel + brake + full;
+        pedal = Mathf.Clamp(pedal, 0, 1);
 
         if (GameMgr.Instance.over)
         {
@@ -282,7 +282,7 @@ public class LineCarControl : MonoBehaviour
 
             transform.Translate(Vector3.right * Time.deltaTime * speed * Mathf.Asin(6.28f * (Xspeed * steer / 360)));
 
-            target = Quaternion.Euler(bodyRotationX * f, bodyRotationY * steer, bodyRotationZ * steer);
+            target = Quaternion.Euler(bodyRotationX * pedal, bodyRotationY * steer, bodyRotationZ * steer);
             Body.rotation = Quaternion.Lerp(Body.rotation, target, Time.deltaTime * bodyRotationSpeed);
             v.x = v.y = 0;
             v.z = camerZ;
@@ -313,39 +313,39 @@ public class LineCarControl : MonoBehaviour
         if (m_GearNum == 0)
         {
 
-            gearPoniterAngleZ = Mathf.Lerp(131, -70f, 1 - m_GearFactor);
+            gearPointerAngleZ = Mathf.Lerp(131, -70f, 1 - m_GearFactor);
 
         }
         else if (m_GearNum == 1)
         {
 
-            gearPoniterAngleZ = Mathf.Lerp(gear1AngleZ, -70, m_GearFactor);
+            gearPointerAngleZ = Mathf.Lerp(gear1AngleZ, -70, m_GearFactor);
 
         }
         else if (m_GearNum == 2)
         {
 
-            gearPoniterAngleZ = Mathf.Lerp(gear2AngleZ, -70f, m_GearFactor);
+            gearPointerAngleZ = Mathf.Lerp(gear2AngleZ, -70f, m_GearFactor);
 
         }
         else if (m_GearNum == 3)
         {
-            gearPoniterAngleZ = Mathf.Lerp(gear3AngleZ, -70, m_GearFactor);
+            gearPointerAngleZ = Mathf.Lerp(gear3AngleZ, -70, m_GearFactor);
 
         }
         else if (m_GearNum == 4)
         {
-            gearPoniterAngleZ = Mathf.Lerp(gear4AngleZ, -70, m_GearFactor);
+            gearPointerAngleZ = Mathf.Lerp(gear4AngleZ, -70, m_GearFactor);
 
         }
         else if (m_GearNum == 5)
         {
-            gearPoniterAngleZ = Mathf.Lerp(gear5AngleZ, -70, m_GearFactor);
+            gearPointerAngleZ = Mathf.Lerp(gear5AngleZ, -70, m_GearFactor);
 
         }
 
         v.x = v.y = 0;
-        v.z = gearPoniterAngleZ;
+        v.z = gearPointerAngleZ;
 
         gearPointer.transform.localEulerAngles= v;
     }

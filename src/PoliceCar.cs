@@ -24,7 +24,7 @@ public class PoliceCar : MonoBehaviour
 
     bool change;
 
-    float t;
+    float rayTimer;
 
     Quaternion target;
 
@@ -38,7 +38,7 @@ public class PoliceCar : MonoBehaviour
 
     RaycastHit[] hit = new RaycastHit[4];
 
-    float d = 10;
+    float lead = 10;
 
     LayerMask lm = (1 << 2) | (1 << 10) | (1 << 13);
 
@@ -49,33 +49,33 @@ public class PoliceCar : MonoBehaviour
 
     private void FixedUpdate()
     {
-        if (transform.position.z > player.transform.position.z + d)
+        if (transform.position.z > player.transform.position.z + lead)
         {
             speed = Mathf.Lerp(speed, GameMgr.Instance.lineCarControl.CurrentSpeed * 0.277f - 2f, Time.deltaTime);
-            d = 0;
+            lead = 0;
         }
         else
         {
-            d = 10;
+            lead = 10;
             speed += Time.deltaTime * 5;
             Vector3 pos = transform.position;
             pos.x = road.transform.position.x;
             pos.z = transform.position.z - 2f;
             road.position = pos;
 
-            t += Time.deltaTime;
-            if (t > 0.2f)
+            rayTimer += Time.deltaTime;
+            if (rayTimer > 0.2f)
             {
-                t = 0;
+                rayTimer = 0;
                 RayHit();
             }
         }
 
-        Calu();
+        ChooseRoad();
         Move();
     }
 
-    int Calu()
+    int ChooseRoad()
     {
         float f = hit[0].distance;
         int id = 0;

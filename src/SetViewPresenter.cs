@@ -1,6 +1,6 @@
 public class SetViewPresenter : ViewPresenterMono<SetViewPresenter, SetView>
 {
-    public void ShowSeting()
+    public void ShowSetting()
     {
         ShowPanel();
         ViewComponent.Mute = PreviewLabs.PlayerPrefs.GetBool("Mute");
