@@ -256,7 +256,7 @@ public class LineCarControl : MonoBehaviour
         }
         else
         {
-            if (speed * 3.6f >= MaxSpeed)
+            if (CurrentSpeed >= MaxSpeed)
             {
                 speed = MaxSpeed * 0.27778f;
             }
